@@ -1,0 +1,106 @@
+using UnityEngine;
+
+/// <summary>
+/// Pick-up screen: opening it gives item 25, which the door view checks for its exits, then closes
+/// at once.
+/// </summary>
+public class GrassesAction : MonoBehaviour {
+	
+	private enum switchmode{
+		Notouch,
+		Began,
+		Moved,
+		Ended,
+	};
+	
+	switchmode TouchMode;
+	public bool touchok;
+	GameObject selectedGameObject;
+	
+
+
+	public void ActionStart(){
+
+		// Requires an object tagged GameSceneController in the scene, or this throws.
+		GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("ItemGet",25);
+		
+		touchok = true;
+		transform.parent.gameObject.SendMessage("EndAction");
+		// Status 1 is sent after EndAction; the same order as the cat food pickup.
+		transform.parent.gameObject.SendMessage ("ChangeStatus", 1);
+
+	}
+	
+	public void ActionEnd(){
+		touchok = false;
+	}
+	
+
+	void Update(){
+		
+		//Touch Estimate
+		if(Input.touchCount > 0 && touchok){
+			
+			//touch began
+			if(Input.touches[0].phase == TouchPhase.Began) {
+				Vector2 point = Camera.main.ScreenToWorldPoint (Input.touches[0].position);
+				Collider2D col = Physics2D.OverlapPoint (point);
+				if(col){
+					TouchMode = switchmode.Began;
+					selectedGameObject = col.gameObject;
+					
+					SelectObj ();
+					
+				} else {
+					
+					selectedGameObject = null;
+				}
+			}
+			//touch moved
+			if(Input.touches[0].phase == TouchPhase.Moved) {
+				Vector2 point = Camera.main.ScreenToWorldPoint (Input.touches[0].position);
+				Collider2D col = Physics2D.OverlapPoint (point);
+				if(col){
+					TouchMode = switchmode.Moved;
+					selectedGameObject = col.gameObject;
+					
+					SelectObj ();
+					
+				} else {
+					
+					selectedGameObject = null;
+				}
+			}
+			//touch Ended
+			if(Input.touches[0].phase == TouchPhase.Ended) {
+				Vector2 point = Camera.main.ScreenToWorldPoint (Input.touches[0].position);
+				Collider2D col = Physics2D.OverlapPoint (point);
+				if(col){
+					TouchMode = switchmode.Ended;
+					selectedGameObject = col.gameObject;
+					
+					SelectObj ();
+				} else {
+					
+					selectedGameObject = null;
+				}
+			}
+			if (Input.touches [0].phase == TouchPhase.Canceled)
+			{
+				selectedGameObject = null;
+				TouchMode = switchmode.Notouch;
+			}
+			
+		}
+		
+		
+	}
+	
+	void SelectObj(){
+		//もしセレクトしたのがreturnなら
+		if(selectedGameObject.name == "Return" && TouchMode==switchmode.Began){
+			transform.parent.gameObject.SendMessage("EndAction");
+			
+		}
+	}
+}
