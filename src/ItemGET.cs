@@ -18,7 +18,7 @@ public class ItemGET : MonoBehaviour {
 			if(SaveData.Load.EquipItemNo == UseItemNo){
 				if(Itemthrow){
 					GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("ItemGet",GetItemNo);
-					GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("Itemthrow",ItemUse);
+					GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("Itemthrow",UseItemNo);
 					transform.parent.gameObject.SendMessage("ChangeStatus",ChangeStatusNo);
 					transform.parent.gameObject.SendMessage("EndAction");
 				}else{
