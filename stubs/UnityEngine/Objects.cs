@@ -184,6 +184,13 @@ namespace UnityEngine
 			return c;
 		}
 
+		public Component AddComponent(Type type)
+		{
+			var c = (Component)Activator.CreateInstance(type, true);
+			Attach(c, true);
+			return c;
+		}
+
 		public T GetComponent<T>() where T : class
 		{
 			foreach (Component c in components) if (c is T t && !c.destroyed) return t;
