@@ -21,8 +21,6 @@ public class CloseupTestsB : GameTest
 			if (n != 0) return;
 			t = PlayScene.RoomItem<T>(room, no, name, 0, 0, status);
 			A = t.gameObject;
-			// The close-up script handles Return itself; the plain Action would close the view first.
-			A.GetComponent<Action>().enabled = t is Action;
 			make(t, room);
 		});
 		if (open) Host.TapWorld(0, 0);

@@ -188,8 +188,7 @@ public class CloseupTestsD : GameTest
 	[Fact]
 	public void YaoiMemoClosesOnlyByReturn()
 	{
-		// The memo's own script is its only touch handler: the plain Action that would also close it goes.
-		Open<YaoImemoAction>(16, t => UnityEngine.Object.Destroy(act.GetComponent<Action>()));
+		Open<YaoImemoAction>(16, t => { });
 		Host.TapWorld(0, 0);
 		Host.TapWorld(0, 0);
 		Assert.True(act.activeSelf);

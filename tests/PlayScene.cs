@@ -156,7 +156,8 @@ public class PlayScene
 
 	/// <summary>
 	/// A waiting room item (tag RoomItem, RoomItemScript) at world x, y of the room, with its
-	/// close-up: an inactive ActionObj child holding Action, a Return button and the close-up's own script.
+	/// close-up: an inactive ActionObj child holding a Return button and the close-up's script T (Action
+	/// for a close-up with nothing to solve; the others handle Return themselves).
 	/// </summary>
 	public static T RoomItem<T>(GameObject room, int roomItemNo, string name, float x, float y, int status = 2) where T : Component
 	{
@@ -167,10 +168,9 @@ public class PlayScene
 		SaveData.Load.RoomItemStatus[roomItemNo] = status;
 		GameObject action = Obj(name + "Action", 0, 0, 79);
 		action.transform.parent = item.transform;
-		action.AddComponent<Action>();
 		GameObject ret = Tap("Return", 250, -350, 78);
 		ret.transform.parent = action.transform;
-		T script = typeof(T) == typeof(Action) ? action.GetComponent<T>() : action.AddComponent(typeof(T)) as T;
+		T script = (T)action.AddComponent(typeof(T));
 		ris.ActionObj = action;
 		action.SetActive(false);
 		return script;
