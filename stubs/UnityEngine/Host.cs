@@ -120,7 +120,7 @@ namespace UnityEngine
 
 		public static void Pause(bool paused)
 		{
-			foreach (GameObject go in Live()) foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToArray()) Call(m, "OnApplicationPause", paused);
+			foreach (GameObject go in Live()) foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToArray()) Call(m, "OnApplicationPause", paused, true);
 		}
 
 		/// <summary>Runs frames of 1/60 s for the given time.</summary>
