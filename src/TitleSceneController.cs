@@ -105,6 +105,7 @@ public class TitleSceneController : MonoBehaviour {
 					SelectObj();
 				}else {
 					selectedGameObject = null;
+					selectOnobj = null;
 				}
 			}
 			
