@@ -15,9 +15,9 @@ public class Ending : MonoBehaviour {
 	}
 	void Update () {
 		if(Input.touchCount > 0 && touchOK && Input.touches[0].phase == TouchPhase.Began){
-			SaveData.Load.DataDelete();
 			SaveData.Load.ImageData[5] = true;
 			SaveData.Load.DataSave();
+			SaveData.Load.DataDelete();
 			Application.LoadLevelAsync("TitleScene");
 		}
 	}
