@@ -147,6 +147,10 @@ public class SaveData : MonoBehaviour {
 		for(int i = 0;i<myarr.Length;i++){//配列の数繰り返す：
 			int tmp = getStr.IndexOf(",",cnt1);//cnt1の値から","の位置を探す
 			
+			// A short list reads as false past its end, as ChangeIntArr reads 0.
+			if(tmp - cnt1 < 0){
+				break;
+			}
 			if(int.Parse(getStr.Substring(cnt1,tmp - cnt1)) == 1){
 				tempbool[i] = true;
 			}
@@ -183,10 +187,10 @@ public class SaveData : MonoBehaviour {
 
 			int tmp = getStr.IndexOf(",",cnt1);//cnt1の値から","の位置を探す
 			
-			// When no comma is found, the length goes negative and the entry reads as 0 instead of
-			// throwing.
+			// When no comma is found, the length goes negative: the list has ended, so this and the
+			// later entries read as 0 instead of throwing.
 			if(tmp - cnt1 < 0){
-				tempint[i] = 0;
+				break;
 			}else{
 				tempint[i] = int.Parse(getStr.Substring(cnt1,tmp - cnt1));
 			}
