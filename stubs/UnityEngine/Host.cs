@@ -172,6 +172,10 @@ namespace UnityEngine
 			if (o is GameObject go)
 			{
 				foreach (Transform c in go.transform.children.ToArray()) DestroyNow(c.gameObject);
+				foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToArray())
+				{
+					if (m.enabledCalled) { m.enabledCalled = false; Call(m, "OnDisable"); }
+				}
 				foreach (Component c in go.components) c.destroyed = true;
 				go.transform.SetParentLocal(null);
 				objects.Remove(go);
