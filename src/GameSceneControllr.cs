@@ -647,7 +647,8 @@ public class GameSceneControllr : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called by iTween when the room fade finishes; only room 0 gets its RoomTouch flag set here.
+	/// Called by iTween when the room fade finishes; only room 0 gets its RoomTouch flag set here,
+	/// kept off while the big memo opened at start is showing.
 	/// </summary>
 	void TouchON()      //タッチをONにするメソッド
 	{
@@ -656,7 +657,7 @@ public class GameSceneControllr : MonoBehaviour
 		switch (count) 
 		{
 		case 0:
-			GameObject.FindGameObjectWithTag ("Room").GetComponent <Room0> ().RoomTouch = true;
+			GameObject.FindGameObjectWithTag ("Room").GetComponent <Room0> ().RoomTouch = !QuestMemoON;
 			break;
 		}
 	}
