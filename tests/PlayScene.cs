@@ -55,6 +55,9 @@ public class PlayScene
 		ItemAll.AddComponent<ScrollController>();
 		QuestChangeButton = Tap("QuestChangeButton", -270, 480, 2, "Button");
 		ItemChangeButton = Tap("ItemChangeButton", -270, 480, 1, "Button");
+		// In their strips, so a small screen's shift moves them before Start hands them to the controller.
+		QuestChangeButton.transform.parent = QuestAll.transform;
+		ItemChangeButton.transform.parent = ItemAll.transform;
 		GameObject questbox = Tap("QuestBox", 0, 0, 0, "QuestBox");
 		QuestBox qb = questbox.AddComponent<QuestBox>();
 		qb.QuestImage = Sprites("quest", 12);

@@ -376,14 +376,7 @@ public class PlayTests : GameTest
 	public void SmallScreensShiftTheStrips(int w, int h, int shift)
 	{
 		Host.SetScreen(w, h);
-		// The switch buttons sit in their strips, as Start's re-parenting after the shift implies
-		// (PlayScene builds them apart, so the boxes placed at the buttons' y would not move).
-		PlayScene p = PlayScene.Start(s =>
-		{
-			s.QuestStatus[0] = s.ItemStatus[3] = 1;
-			GameObject.Find("QuestChangeButton").transform.parent = GameObject.Find("QuestAll").transform;
-			GameObject.Find("ItemChangeButton").transform.parent = GameObject.Find("ItemAll").transform;
-		});
+		PlayScene p = PlayScene.Start(s => s.QuestStatus[0] = s.ItemStatus[3] = 1);
 		Assert.Equal(shift == 0 ? 568 : 480, Camera.main.orthographicSize);
 		Assert.Equal(480 - shift, Boxes<QuestBox>("QuestBox")[0].transform.position.y);
 		Assert.Equal(480 - shift, Boxes<ItemBox>("ItemBox")[0].transform.position.y);
