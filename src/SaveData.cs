@@ -147,10 +147,6 @@ public class SaveData : MonoBehaviour {
 		for(int i = 0;i<myarr.Length;i++){//配列の数繰り返す：
 			int tmp = getStr.IndexOf(",",cnt1);//cnt1の値から","の位置を探す
 			
-			// A short list reads as false past its end, as ChangeIntArr reads 0.
-			if(tmp - cnt1 < 0){
-				break;
-			}
 			if(int.Parse(getStr.Substring(cnt1,tmp - cnt1)) == 1){
 				tempbool[i] = true;
 			}

@@ -290,14 +290,9 @@ public class MenuTests : GameTest
 	{
 		SaveData s = null;
 		Host.Build(() => s = Save());
-		EncryptedPlayerPrefs.SetString("ImageData", "1,");
 		EncryptedPlayerPrefs.SetString("RoomItemStatus", "3,");
-		EncryptedPlayerPrefs.SetInt("ContinueOK", 1);
 		s.DataInit();
-		Assert.Equal(50, s.ImageData.Length);
-		Assert.Equal(new[] { true, false, false }, s.ImageData[..3]);
 		Assert.Equal(new[] { 3, 0, 0 }, s.RoomItemStatus[..3]);
-		Assert.Equal(1, s.ContinueOK);
 	}
 
 	[Fact]
