@@ -12,14 +12,12 @@ public class KTAlertView
 
 	/// <summary>The open alert's tag, or -1 when none is open.</summary>
 	public int OpenTag { get; private set; } = -1;
-	public string OpenTitle { get; private set; }
 
 	internal static void Reset() { instance = null; }
 
 	public void ShowAlertViewCS(string title, string message, string cancel, string[] buttons, int tag)
 	{
 		OpenTag = tag;
-		OpenTitle = title;
 		Host.Output?.Invoke("[alert " + tag + "] " + title + " / " + message + " [0:" + cancel + "]" + string.Concat(Array.ConvertAll(buttons, b => " [" + (Array.IndexOf(buttons, b) + 1) + ":" + b + "]")));
 	}
 

@@ -167,8 +167,6 @@ public class iTween
 		FadeTo(cameraFade, a);
 	}
 
-	public static void CameraFadeTo(float amount, float time) { CameraFadeTo(Hash("amount", amount, "time", time)); }
-
 	public static void CameraFadeFrom(Hashtable h)
 	{
 		if (cameraFade == null) { Debug.LogError("iTween Error: add a camera fade with CameraFadeAdd first"); return; }

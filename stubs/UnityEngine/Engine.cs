@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public static class Input
@@ -28,7 +27,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; } = 1f / 60f;
-		public static float time { get; internal set; }
 	}
 
 	public static class Screen

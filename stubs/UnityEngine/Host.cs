@@ -132,7 +132,6 @@ namespace UnityEngine
 		public static void Frame(float deltaTime = 1f / 60f)
 		{
 			Time.deltaTime = deltaTime;
-			Time.time += deltaTime;
 			MonoBehaviour[] scripts = Scripts();
 			foreach (MonoBehaviour m in scripts)
 			{
@@ -272,7 +271,6 @@ namespace UnityEngine
 			Input.current = new Touch[0];
 			Input.acceleration = new Vector3(0, 0, 0);
 			Time.deltaTime = 1f / 60f;
-			Time.time = 0;
 			SetScreen(640, 1136);
 			SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
 			Random.rng = new System.Random(1);
