@@ -18,7 +18,7 @@ public class KTAlertView
 	public void ShowAlertViewCS(string title, string message, string cancel, string[] buttons, int tag)
 	{
 		OpenTag = tag;
-		Host.Output?.Invoke("[alert " + tag + "] " + title + " / " + message + " [0:" + cancel + "]" + string.Concat(Array.ConvertAll(buttons, b => " [" + (Array.IndexOf(buttons, b) + 1) + ":" + b + "]")));
+		Host.Print("[alert " + tag + "] " + title + " / " + message + " [0:" + cancel + "]" + string.Concat(Array.ConvertAll(buttons, b => " [" + (Array.IndexOf(buttons, b) + 1) + ":" + b + "]")));
 	}
 
 	/// <summary>The player answers the open alert.</summary>

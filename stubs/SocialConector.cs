@@ -12,6 +12,6 @@ public static class SocialConector
 	{
 		string post = service + ": " + message + " " + url;
 		Posts.Add(post);
-		Host.Output?.Invoke("[post] " + post);
+		Host.Print("[post] " + post);
 	}
 }
