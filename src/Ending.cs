@@ -18,6 +18,7 @@ public class Ending : MonoBehaviour {
 			SaveData.Load.ImageData[5] = true;
 			SaveData.Load.DataSave();
 			SaveData.Load.DataDelete();
+			SaveData.Load.DataInit();
 			Application.LoadLevelAsync("TitleScene");
 		}
 	}

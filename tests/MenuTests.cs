@@ -38,16 +38,23 @@ public class MenuTests : GameTest
 		Host.Build(() =>
 		{
 			save = SaveAndCamera();
-			Make("GameFeetAD").AddComponent<GameFeetAD>();
-			t = Make("Title").AddComponent<TitleSceneController>();
-			t.SubMenuAll = Make("SubMenuAll");
-			string[] sub = { "Title_Folder", "Help", "MoreGames", "Twitter", "Facebook" };
-			for (int i = 0; i < sub.Length; i++) Button(sub[i], -240 + 120 * i, 200).transform.parent = t.SubMenuAll.transform;
-			t.NewGameButton = Button("NewGameButton", 0, 0);
-			t.ContinueButton = Button("ContinueButton", 0, 0);
+			t = TitleScene();
 		});
 		if (saved) save.DataSave();
 		Host.Wait(1.1f);
+		return t;
+	}
+
+	/// <summary>The title scene's own objects, beside the save and the camera.</summary>
+	static TitleSceneController TitleScene()
+	{
+		Make("GameFeetAD").AddComponent<GameFeetAD>();
+		TitleSceneController t = Make("Title").AddComponent<TitleSceneController>();
+		t.SubMenuAll = Make("SubMenuAll");
+		string[] sub = { "Title_Folder", "Help", "MoreGames", "Twitter", "Facebook" };
+		for (int i = 0; i < sub.Length; i++) Button(sub[i], -240 + 120 * i, 200).transform.parent = t.SubMenuAll.transform;
+		t.NewGameButton = Button("NewGameButton", 0, 0);
+		t.ContinueButton = Button("ContinueButton", 0, 0);
 		return t;
 	}
 
@@ -238,6 +245,12 @@ public class MenuTests : GameTest
 	public void EndingWaitsForTheFadeThenDeletesTheSaveAndUnlocksPicture5()
 	{
 		SaveData save = null;
+		TitleSceneController title = null;
+		Host.Scene("TitleScene", () =>
+		{
+			SaveAndCamera();
+			title = TitleScene();
+		});
 		Host.Build(() =>
 		{
 			save = Save();
@@ -255,9 +268,13 @@ public class MenuTests : GameTest
 		Host.Wait(0.4f);
 		Host.Tap(320, 568);
 		Assert.Equal(new[] { "TitleScene" }, Host.ScenesRequested);
-		save.DataInit();
+		Host.Frame();
+		Assert.False(title.ContinueButton.activeSelf);
+		Assert.Same(save, SaveData.Load);
 		Assert.True(save.ImageData[5]);
 		Assert.Equal(new[] { 0, 0 }, new[] { save.ContinueOK, save.RoomNo });
+		save.DataInit();
+		Assert.True(save.ImageData[5]);
 	}
 
 	[Fact]
@@ -296,7 +313,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void AdsBannerByMessageInterstitialAtStartAndResumeKeptAcrossScenes()
+	public void AdsBannerMadeAtBootInterstitialAtStartAndResumeKeptAcrossScenes()
 	{
 		GameObject banner = null;
 		Host.Build(() =>
@@ -305,18 +322,17 @@ public class MenuTests : GameTest
 			banner.AddComponent<iMobileAD>();
 			Make("Interstitial").AddComponent<IMobileinterstitial>();
 			Make("GameFeetAD").AddComponent<GameFeetAD>();
+			Make("Boot").AddComponent<LoadScene>();
 		});
 		Host.Frame();
-		banner.SendMessage("DataInit");
-		Assert.True(iMobile.Views[0]);
+		Assert.True(iMobile.Views.Single().Value);
 		banner.SendMessage("HideAD");
 		Assert.False(iMobile.Views[0]);
 		banner.SendMessage("Adview");
 		Assert.True(iMobile.Views.Single().Value);
 		Host.Pause(true);
 		Host.Pause(false);
-		Application.LoadLevelAsync("TitleScene");
-		Host.Frame();
+		Assert.Equal(new[] { "TitleScene" }, Host.ScenesRequested);
 		Assert.Equal(new[] { "register SPOT_ID", "start SPOT_ID", "show SPOT_ID", "show SPOT_ID" }, IMobileSdkAdsUnityPlugin.Calls);
 		Assert.All(new[] { "iMobileAD", "Interstitial", "GameFeetAD" }, n => Assert.NotNull(GameObject.Find(n)));
 	}
