@@ -30,6 +30,7 @@ static class Program
 		cam.AddComponent<Camera>();
 		cam.AddComponent<CameraController>();
 		Obj("GameFeetAD", 0, 0).AddComponent<GameFeetAD>();
+		Obj("iMobileAD", 0, 0).AddComponent<iMobileAD>();
 		Obj("LoadScene", 0, 0).AddComponent<LoadScene>();
 	}
 

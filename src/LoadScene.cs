@@ -6,7 +6,9 @@ public class LoadScene : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The boot scene only hands off to the title scene.
+		// The boot scene makes the banner ad, then hands off to the title scene.
+		imobileadobj = GameObject.Find("iMobileAD");
+		imobileadobj.SendMessage("DataInit");
 		Application.LoadLevelAsync ("TitleScene");
 	}
 }
