@@ -36,6 +36,9 @@ public class ClosetRBAction : MonoBehaviour {
 		else {
 			colorno = new int[4];
 			itemget = false;
+			for(int i=0; i < noobjs.Length; i++){
+				noobjs[i].GetComponent<SpriteRenderer>().sprite = nosprites[colorno[i]];
+			}
 		}
 		
 		

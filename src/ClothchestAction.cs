@@ -26,7 +26,7 @@ public class ClothchestAction : MonoBehaviour {
 	public void ActionStart()
 	{
 		touchok = true;
-		// Flag 4 means already solved: every cloth is hidden and the frame can be tapped at once.
+		// Flag 4 means already solved and item 5 given: every cloth is hidden.
 		if(SaveData.Load.FlagData[4])
 		{
 			for(int i=0;i<cloths.Length;i++)
@@ -155,10 +155,9 @@ public class ClothchestAction : MonoBehaviour {
 		{
 			transform.parent.gameObject.SendMessage("EndAction");
 		}
-		else if(selectedGameObject.tag == "PictureFlame" && TouchMode == switchmode.Began && endgame)
+		else if(selectedGameObject.tag == "PictureFlame" && TouchMode == switchmode.Began && endgame && !SaveData.Load.FlagData[4])
 		{
-			// Tapping the frame again grants the item again; only the saved flag guards later
-			// visits.
+			// Flag 4 guards this visit and later ones, so item 5 is given once.
 			cloths[4].SetActive(false);
 			
 			GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("ItemGet",5);

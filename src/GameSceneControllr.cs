@@ -58,6 +58,7 @@ public class GameSceneControllr : MonoBehaviour
 	Vector2 touchpos;   //タッチしたときの座標(タッチfaseがBegunとMoveDで使う・ボタンを間違って選ばないように判定している)
 	
 	float roomxpos;     //部屋の切り替えのときに座標管理用
+	GameObject oldroom;     //Destroyを待っている前の部屋
 	
 	switchmode TouchMode;   //switchmode型のTouchModeの作成
 	
@@ -405,6 +406,10 @@ public class GameSceneControllr : MonoBehaviour
 				itemmemoobjs[i]=itemmemoobjs[i+1];
 				itemmemoobjs [i + 1] = null;
 				itemmemoobjs[i].transform.position=new Vector3(ItemAll.transform.position.x+ItemChangeButton.transform.position.x+(100*(i+1)),ItemChangeButton.transform.position.y,ItemAll.transform.position.z+1);
+				if(itemmemoobjs[i].GetComponent<ItemBox>().itemno==SaveData.Load.EquipItemNo)
+				{
+					wakuobj.transform.position=new Vector3(itemmemoobjs[i].transform.position.x,itemmemoobjs[i].transform.position.y,itemmemoobjs[i].transform.position.z-1);
+				}
 			}
 		}
 		int itemmemocount2 = 0;
@@ -538,8 +543,8 @@ public class GameSceneControllr : MonoBehaviour
 		}
 		
 		// The room scene is loaded asynchronously, so its position is applied on the first frame
-		// after the tagged room object appears.
-		if (RoomPosChange&&GameObject.FindGameObjectWithTag ("Room")!=null)
+		// after the new tagged room object appears (the old one lasts until the end of its frame).
+		if (RoomPosChange&&GameObject.FindGameObjectWithTag ("Room")!=null&&GameObject.FindGameObjectWithTag ("Room")!=oldroom)
 		{
 			GameObject.FindGameObjectWithTag ("Room").transform.position=new Vector2(roomxpos,0);
 			RoomPosChange = false;
@@ -722,7 +727,8 @@ public class GameSceneControllr : MonoBehaviour
 		{
 			// Destroy takes effect at the end of the frame, so the old room is gone before the
 			// additive load can add a second "Room".
-			Destroy(GameObject.FindGameObjectWithTag("Room"));
+			oldroom = GameObject.FindGameObjectWithTag("Room");
+			Destroy(oldroom);
 		}
 
 		Application.LoadLevelAdditiveAsync(roomname[roomno]);

@@ -36,6 +36,7 @@ public class GraffitiAction : MonoBehaviour {
 		// half-finished wipe is not kept.
 		count = 0;
 		backno=0;
+		background.GetComponent<SpriteRenderer>().sprite = backsprite[backno];
 		Scissors.SetActive(false);
 	}
 	

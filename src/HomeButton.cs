@@ -33,6 +33,7 @@ public class HomeButton : MonoBehaviour
         {
             if (Input.touches[0].phase == TouchPhase.Began)
             {
+                selectedObj = null;
                 Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
                 Collider2D Overlapped = Physics2D.OverlapPoint(touchPosition);
                 if (Overlapped)

@@ -31,6 +31,7 @@ public class Poster01Action : MonoBehaviour {
 		touchok = true;
 		GameClear =false;
 		kaitensuu = 0;
+		angleze0 = angleze1 = angleze2 = angleze3 = false;
 
 		for(int i=0; i < hartobjs.Length;i++){
 			hartobjs[i].SetActive(false);

@@ -9,8 +9,8 @@ public class ReturnPos : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Every frame this sets Return's local position to its own world x and y with z at -20.
+		// Every frame this keeps Return's local x and y and sets its local z to -20.
 		transform.FindChild("Return").transform.parent = transform;
-		transform.FindChild("Return").transform.localPosition = new Vector3(transform.FindChild("Return").transform.position.x,transform.FindChild("Return").transform.position.y,-20);
+		transform.FindChild("Return").transform.localPosition = new Vector3(transform.FindChild("Return").transform.localPosition.x,transform.FindChild("Return").transform.localPosition.y,-20);
 	}
 }

@@ -130,8 +130,8 @@ public class SaveData : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The default is "0," repeated once per element, so a missing key reads as all false. Only an
-	/// entry of exactly 1 reads as true.
+	/// The default is "0," repeated once per element, so a missing key reads as all false, and a
+	/// short list reads false past its end. Only an entry of exactly 1 reads as true.
 	/// </summary>
 	bool[] ChangeBoolArr(string keytext,bool[] myarr){//データ読み出し
 		string tempStr = string.Empty;
@@ -147,6 +147,9 @@ public class SaveData : MonoBehaviour {
 		for(int i = 0;i<myarr.Length;i++){//配列の数繰り返す：
 			int tmp = getStr.IndexOf(",",cnt1);//cnt1の値から","の位置を探す
 			
+			if(tmp - cnt1 < 0){
+				break;
+			}
 			if(int.Parse(getStr.Substring(cnt1,tmp - cnt1)) == 1){
 				tempbool[i] = true;
 			}

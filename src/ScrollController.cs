@@ -96,6 +96,7 @@ public class ScrollController : MonoBehaviour {
 			// Any release turns scrolling off until ScrollStart is called again.
 			ScrollOK = false;
 			if(movemode){
+				movemode = false;
 				// The fling moves by the last delta per second divided by 4, then is clamped. For
 				// example, delta 10 at 60 fps moves 150 units.
 				Vector2 wallpoint = new Vector2(transform.position.x + (delta.x/Time.deltaTime/4), transform.position.y + (delta.y/Time.deltaTime/4));
@@ -114,10 +115,10 @@ public class ScrollController : MonoBehaviour {
 				}
 			
 				float distance = Vector2.Distance(new Vector2(transform.position.x,transform.position.y),wallpoint);
-				// Speed is the mean of delta x and y per second, divided by 8. For example, delta
-				// (10,10) at 60 fps gives 75 units/s. A negative time is flipped, and zero skips
-				// the tween.
-				float timer = distance / ((delta.x + delta.y)/2/Time.deltaTime/8);
+				// Speed is the mean size of delta x and y per second, divided by 8. For example,
+				// delta (10,-10) at 60 fps gives 75 units/s. A negative time is flipped, and zero
+				// skips the tween.
+				float timer = distance / ((Mathf.Abs(delta.x) + Mathf.Abs(delta.y))/2/Time.deltaTime/8);
 				
 				if(timer < 0){timer = timer * -1;}
 			

@@ -14,8 +14,8 @@ public class SmartPhoneAction : MonoBehaviour {
 //画像がタッチされているかの判定
     public bool touchok;
     /// <summary>
-    /// Set once the right pattern is released. From then on SelectObj draws no more segments, even
-    /// while the clear tween is still running.
+    /// Set once the right pattern is released. From then on SelectObj draws no more segments and a
+    /// release is not checked again, even while the clear tween is still running.
     /// </summary>
     private bool Clearok;
 //タッチしているオブジェクト
@@ -64,7 +64,7 @@ public class SmartPhoneAction : MonoBehaviour {
                     selectedGameObject = col.gameObject;
                     SelectObj ();
                 } else selectedGameObject = null;
-            }else if (Input.touches[0].phase == TouchPhase.Ended) {
+            }else if (Input.touches[0].phase == TouchPhase.Ended && !Clearok) {
                 // Counts the active segments. The check below needs exactly 8 of them, so extra
                 // segments fail the pattern even when all required ones are drawn.
                 int num = 0;
@@ -103,11 +103,12 @@ public class SmartPhoneAction : MonoBehaviour {
             }else if (Input.touches[0].phase == TouchPhase.Canceled) {
                 selectedGameObject = null;
                 TouchMode = switchmode.Notouch;
-                // A canceled touch clears the drawn segments but leaves firstObj set. The next
-                // stroke's first dot then links back to the old dot.
+                // A canceled touch clears the drawn segments and forgets the last dot, as a wrong
+                // pattern does.
                 for(int i = 0 ; i < SmartPhoneLine.Length ; i++){
                     SmartPhoneLine[i].SetActive(false);
                 }
+                firstObj = null;
             }
         }
     }

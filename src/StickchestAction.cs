@@ -39,7 +39,7 @@ public class StickchestAction : MonoBehaviour {
 	public void ActionStart()
 	{
 		touchok =true;
-		if(SaveData.Load.FlagData[5])
+		if(SaveData.Load.FlagData[5] || clear)
 		{
 			// The digits reset on every open, even when solved, since nowno is read before any
 			// tap.
@@ -52,6 +52,7 @@ public class StickchestAction : MonoBehaviour {
 		}
 		else{	
 			nowno = new int[4]{0,0,0,0};
+			Changeno();
 			for(int i=0;i<noobj.Length;i++)
 			{
 				noobj[i].SetActive(true);

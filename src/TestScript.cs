@@ -23,8 +23,9 @@ public class TestScript : MonoBehaviour
     //*****************************************
     void OnDisable ()
     {
-        // Removes the handler that RegisterForAlertView added, so re-enabling doesn't add a second
-        // one.
+        // Removes the handler that RegisterForAlertView added, and stops a registration still
+        // waiting, so re-enabling doesn't add a second one.
+        StopAllCoroutines ();
         KTAlertView.sharedInstance.AlertViewReturned -= AlertViewDelegate;    
     }
     // to protect against nullref in KTAlertView.sharedInstance.AlertViewReturned

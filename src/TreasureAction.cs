@@ -37,6 +37,7 @@ public class TreasureAction : MonoBehaviour
     public void ActionStart()
     {
         touchok = true;
+        clearok = false;
 
         background.GetComponent<SpriteRenderer>().sprite = backsprite[0];
 

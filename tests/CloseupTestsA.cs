@@ -296,6 +296,10 @@ public class CloseupTestsA : GameTest
 	{
 		ClosetRBAction r = Open<ClosetRBAction>(r =>
 			(r.noobjs, r.boots, r.returnobj, r.mojiobj, r.nosprites) = (Row("colour", 4, 100, "PCButton"), Off("boots", 0, -150), Ret, Off("moji"), S(4)));
+		Tap(r.noobjs[0]);
+		Tap(Ret);
+		Host.TapWorld(0, 0);
+		Assert.Equal("s0", r.noobjs[0].GetComponent<SpriteRenderer>().sprite.name);
 		for (int i = 0; i < 4; i++) Tap(r.noobjs[i], Math.Max(i, 1)); // 1-1-2-3
 		Host.Wait(1.1f);
 		Assert.False(r.boots.activeSelf);

@@ -90,8 +90,8 @@ public class CloseupTestsB : GameTest
 		var c = Open<ClothchestAction>(30, null, (c, room) =>
 		{
 			c.cloths = new GameObject[5];
-			for (int i = 0; i < 4; i++) c.cloths[i] = K(A, "Cloth" + i);
-			c.cloths[4] = C("Frame", 0, 150, "PictureFlame");
+			for (int i = 0; i < 5; i++) c.cloths[i] = K(A, "Cloth" + i);
+			C("Frame", 0, 150, "PictureFlame");
 		});
 		Host.TapWorld(0, 150);
 		Assert.Equal(0, S.ItemStatus[5]);
@@ -103,6 +103,9 @@ public class CloseupTestsB : GameTest
 		Assert.All(c.cloths[..4], g => Assert.False(g.activeSelf));
 		Host.TapWorld(0, 150);
 		Assert.True(S.ItemStatus[5] == 1 && S.FlagData[4] && !c.cloths[4].activeSelf);
+		Host.TapWorld(250, -300);
+		Host.TapWorld(0, 150);
+		Assert.Single(GameObject.FindGameObjectsWithTag("ItemBox"), b => b.GetComponent<ItemBox>().itemno == 5);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -268,11 +271,11 @@ public class CloseupTestsB : GameTest
 			g.returnobj = Return;
 			g.mojiobj = K(A, "Moji", false);
 		});
-		void Rub()
+		void Rub(int moves = 8)
 		{
 			Host.Touch(TouchPhase.Began, 20, 568);
 			Host.Frame();
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < moves; i++)
 			{
 				Host.Touch(TouchPhase.Moved, i % 2 == 0 ? 620 : 20, 568);
 				Host.Frame();
@@ -282,8 +285,13 @@ public class CloseupTestsB : GameTest
 		}
 		Equip(0, true);
 		Rub();
-		Assert.False(g.Scissors.activeSelf || Spr(g.background) != null);
+		Assert.False(g.Scissors.activeSelf || Spr(g.background).name != "gr0");
 		Equip(1);
+		Rub(4);
+		Assert.Equal("gr1", Spr(g.background).name);
+		Host.TapWorld(250, -350);
+		Host.TapWorld(0, 0);
+		Assert.Equal("gr0", Spr(g.background).name);
 		Rub();
 		Assert.True(g.Scissors.activeSelf && !g.returnobj.activeSelf && Spr(g.background).name == "gr2");
 		Host.TapWorld(0, 150);

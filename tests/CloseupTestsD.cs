@@ -84,6 +84,9 @@ public class CloseupTestsD : GameTest
 		Host.Wait(1.1f);
 		Assert.True(SaveData.Load.FlagData[0] && a.CrearImage.activeSelf);
 		Assert.Equal(2, SaveData.Load.QuestStatus[1]);
+		Tap(d[4]);
+		Host.Wait(1.1f);
+		Assert.Single(Host.Logs, "sekeikai");
 		Assert.Empty(Host.Errors);
 	}
 
@@ -100,6 +103,10 @@ public class CloseupTestsD : GameTest
 			t.mojiobj = Add(act, "Moji", on: false);
 		});
 		Host.TapWorld(0, 0);
+		Taps(a.noobj, 0);
+		Host.TapWorld(250, -350);
+		Host.TapWorld(0, 0);
+		Assert.Equal("no0", a.noobj[0].GetComponent<SpriteRenderer>().sprite.name);
 		Taps(a.noobj, 0, 1, 2, 2, 3, 3);
 		Host.Wait(1.1f);
 		Assert.False(a.stickobj.activeSelf);
@@ -176,6 +183,11 @@ public class CloseupTestsD : GameTest
 		Host.Wait(1.1f);
 		Assert.False(a.riter.activeSelf);
 		Equip();
+		Host.TapWorld(0, 0);
+		Host.Wait(1.1f);
+		Host.TapWorld(250, -350);
+		Host.TapWorld(0, 0);
+		Assert.False(a.riter.activeSelf);
 		Host.TapWorld(0, 0);
 		Host.Wait(1.1f);
 		Assert.True(a.riter.activeSelf);

@@ -308,8 +308,10 @@ public class MenuTests : GameTest
 		SaveData s = null;
 		Host.Build(() => s = Save());
 		EncryptedPlayerPrefs.SetString("RoomItemStatus", "3,");
+		EncryptedPlayerPrefs.SetString("FlagData", "1,");
 		s.DataInit();
 		Assert.Equal(new[] { 3, 0, 0 }, s.RoomItemStatus[..3]);
+		Assert.True(s.FlagData[0] && !s.FlagData[1]);
 	}
 
 	[Fact]

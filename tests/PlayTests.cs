@@ -25,6 +25,16 @@ public class PlayTests : GameTest
 		return PlayScene.Start(s => { s.QuestStatus[0] = 1; foreach (int i in items) s.ItemStatus[i] = 1; });
 	}
 
+	/// <summary>A touch that begins at one world point and is released at another.</summary>
+	static void Slide(float x0, float y0, float x1, float y1)
+	{
+		Vector2 a = Host.ScreenPoint(new Vector2(x0, y0)), b = Host.ScreenPoint(new Vector2(x1, y1));
+		Host.Touch(TouchPhase.Began, a.x, a.y);
+		Host.Frame();
+		Host.Touch(TouchPhase.Ended, b.x, b.y);
+		Host.Frame();
+	}
+
 	/// <summary>A touch that begins at a world point, moves by each dx in turn and is released.</summary>
 	static void Drag(float x, float y, params float[] dxs)
 	{
@@ -72,6 +82,9 @@ public class PlayTests : GameTest
 		Drag(0, 480, -1000);
 		Assert.Equal(-660, p.QuestAll.transform.position.x);
 		Drag(0, 480, 30);
+		Host.Wait(4);
+		Assert.Equal(-660 + 30 + 30 * 60 / 4, p.QuestAll.transform.position.x, 0.01);
+		Tap(0, 0);
 		Host.Wait(4);
 		Assert.Equal(-660 + 30 + 30 * 60 / 4, p.QuestAll.transform.position.x, 0.01);
 		Drag(0, 480, 1000);
@@ -172,7 +185,7 @@ public class PlayTests : GameTest
 	public void ArrowsChangeRooms()
 	{
 		Arrow closed = null;
-		PlayScene.Start(s => { s.QuestStatus[0] = 1; s.roomTrue[0] = s.roomTrue[1] = true; }, (no, room) =>
+		PlayScene p = PlayScene.Start(s => { s.QuestStatus[0] = 1; s.roomTrue[0] = s.roomTrue[1] = true; }, (no, room) =>
 		{
 			if (no == 0) { Arrow(room, 1, -250, true); closed = Arrow(room, 2, 250, false); }
 			if (no == 1) Arrow(room, 0, 250, false);
@@ -189,6 +202,9 @@ public class PlayTests : GameTest
 		Assert.NotNull(Room.GetComponent<Room0>());
 		Assert.Equal(0, Room.transform.position.x);
 		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("RoomNo"));
+		p.Game.RoomChangeRight(1); // as a script whose Update runs before the controller's
+		Host.Wait(0.6f);
+		Assert.Equal(-640, Room.transform.position.x);
 	}
 
 	[Fact]
@@ -260,6 +276,9 @@ public class PlayTests : GameTest
 		Assert.False(p.Home.activeSelf || p.Hint.activeSelf);
 		p.Game.HomeChange();
 		Assert.True(p.Home.activeSelf && p.Hint.activeSelf);
+		Slide(-270, -500, 0, 0);
+		Slide(0, 0, -270, -500);
+		Assert.DoesNotContain("TitleScene", Host.ScenesRequested);
 		Tap(-270, -500);
 		Assert.Equal("TitleScene", Host.ScenesRequested.Last());
 	}

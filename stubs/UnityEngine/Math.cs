@@ -81,6 +81,7 @@ namespace UnityEngine
 	{
 		public const float Rad2Deg = 57.29578f;
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Abs(float f) { return Math.Abs(f); }
 	}
 
 	public static class Random

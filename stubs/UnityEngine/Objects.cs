@@ -250,6 +250,8 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
+
+		public void StopAllCoroutines() { foreach (Coroutine co in Host.coroutines) if (co.owner == this) co.done = true; }
 	}
 
 	public class Coroutine
