@@ -243,11 +243,7 @@ public class PlayTests : GameTest
 			box.gameObject.AddComponent<ReturnPos>();
 			other = PlayScene.RoomItem<Action>(room, 11, "Other", -200, 200);
 		});
-		Vector2 a = Host.ScreenPoint(new Vector2(-200, 200)), b = Host.ScreenPoint(new Vector2(0, 0));
-		Host.Touch(TouchPhase.Began, a.x, a.y);
-		Host.Frame();
-		Host.Touch(TouchPhase.Ended, b.x, b.y);
-		Host.Frame();
+		Slide(-200, 200, 0, 0);
 		Assert.False(box.gameObject.activeSelf || other.gameObject.activeSelf);
 		Tap(0, 0);
 		Assert.True(box.gameObject.activeSelf);
