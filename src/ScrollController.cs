@@ -116,11 +116,8 @@ public class ScrollController : MonoBehaviour {
 			
 				float distance = Vector2.Distance(new Vector2(transform.position.x,transform.position.y),wallpoint);
 				// Speed is the mean size of delta x and y per second, divided by 8. For example,
-				// delta (10,-10) at 60 fps gives 75 units/s. A negative time is flipped, and zero
-				// skips the tween.
+				// delta (10,-10) at 60 fps gives 75 units/s. Zero time skips the tween.
 				float timer = distance / ((Mathf.Abs(delta.x) + Mathf.Abs(delta.y))/2/Time.deltaTime/8);
-				
-				if(timer < 0){timer = timer * -1;}
 			
 				if(timer > 0){	
 					iTween.MoveTo(gameObject,iTween.Hash("x",wallpoint.x,"y",wallpoint.y,"time",timer,"easetype",iTween.EaseType.easeOutQuart));
