@@ -39,7 +39,7 @@ public class TitleSceneController : MonoBehaviour {
 
 		TouchMode = switchmode.Notouch;
 
-		bool iPhone5Check = false;
+		bool smallmode = false;
 
 		float Width;
 		float Height;
@@ -57,7 +57,7 @@ public class TitleSceneController : MonoBehaviour {
 			camerasize = 568;
 		}else if(Height == 960 && Width == 640){
 			camerasize = 480;
-			iPhone5Check = true;
+			smallmode = true;
 		}else {
 			// Tall layout only when height is at least 16/9 of width; e.g. 720x1280 gives 1280 >=
 			// 1280, so 568.
@@ -65,14 +65,14 @@ public class TitleSceneController : MonoBehaviour {
 				camerasize = 568;
 			}else {
 				camerasize = 480;
-				iPhone5Check = true;
+				smallmode = true;
 			}
 		}
 		Camera.main.orthographicSize = camerasize;
 
 		// The short camera shows less vertical space, so buttons and the sub menu are moved up to
 		// stay on screen.
-		if(iPhone5Check){
+		if(smallmode){
 			NewGameButton.transform.position = new Vector2(-140,-230);
 			ContinueButton.transform.position = new Vector2(140,-230);
 			SubMenuAll.transform.position = new Vector3(0,88);
@@ -198,14 +198,12 @@ public class TitleSceneController : MonoBehaviour {
 				}else if(selectedGameObject.name =="MoreGames" && selectOnobj == selectedGameObject){
 					gamefeatobj.SendMessage("loadGF");
 				}else if(selectedGameObject.name =="Twitter" && selectOnobj == selectedGameObject){
-					string url  = string.Empty;
-					url = "https://play.google.com/store/apps/details?id=com.example.game";
+					string url = "https://play.google.com/store/apps/details?id=com.example.game";
 					SocialConector.PostMessage (SocialConector.ServiceType.Twitter,
 					                            "腐女子？クエストやってみない？",
 					                            url);
 				}else if(selectedGameObject.name =="Facebook" && selectOnobj == selectedGameObject){
-					string url  = string.Empty;
-					url = "https://play.google.com/store/apps/details?id=com.example.game";
+					string url = "https://play.google.com/store/apps/details?id=com.example.game";
 					SocialConector.PostMessage (SocialConector.ServiceType.Facebook,
 					                            "腐女子？クエストやってみない？",
 					                            url);
