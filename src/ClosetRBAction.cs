@@ -54,12 +54,12 @@ public class ClosetRBAction : MonoBehaviour {
 		if (Input.touchCount > 0 && touchok) {
 			if (Input.touches[0].phase == TouchPhase.Began) {
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-				Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 				//タッチしたところになにかあったら
-				if (collition2d) {		
+				if (collider2d) {		
 					
 					TouchMode = switchmode.Began;
-					selectedGameObject = collition2d.gameObject;
+					selectedGameObject = collider2d.gameObject;
 					
 					
 					SelectObj ();
@@ -74,13 +74,13 @@ public class ClosetRBAction : MonoBehaviour {
 			if (Input.touches[0].phase == TouchPhase.Moved) {
 				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-				Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 
 				//タッチしたところになにかあったら
-				if (collition2d) {		
+				if (collider2d) {		
 					
 					TouchMode = switchmode.Moved;
-					selectedGameObject = collition2d.gameObject;
+					selectedGameObject = collider2d.gameObject;
 					SelectObj ();
 					
 				} else {
@@ -90,13 +90,13 @@ public class ClosetRBAction : MonoBehaviour {
 			
 			if (Input.touches[0].phase == TouchPhase.Ended) {
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-				Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 				
 				//タッチしたところになにかあったら
-				if (collition2d) {		
+				if (collider2d) {		
 					
 					TouchMode = switchmode.Ended;
-					selectedGameObject = collition2d.gameObject;
+					selectedGameObject = collider2d.gameObject;
 					SelectObj ();
 					
 				} else {

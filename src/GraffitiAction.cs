@@ -50,15 +50,15 @@ public class GraffitiAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Began)
 			{				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);			
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);			
 				// The stroke origin is reset on every touch-down, so a jump between separate
 				// touches never counts as rubbing.
 				firstpos=tapPoint;
 				distance=0;
-				if(collition2d)
+				if(collider2d)
 				{
 					TouchMode=switchmode.Began;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				else{
@@ -68,7 +68,7 @@ public class GraffitiAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Moved)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
                 // Path length adds up segment by segment. Three moves of 250 units give 750, which
                 // passes the 640 threshold once.
                 distance += Vector2.Distance(firstpos, tapPoint);
@@ -109,10 +109,10 @@ public class GraffitiAction : MonoBehaviour {
                         }
                     }
                 }
-				if(collition2d)
+				if(collider2d)
 				{
 					TouchMode=switchmode.Moved;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				else{
@@ -126,12 +126,12 @@ public class GraffitiAction : MonoBehaviour {
 				// finger is down.
 				mojiobj.SetActive(false);
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 				
-				if(collition2d)
+				if(collider2d)
 				{
 					TouchMode=switchmode.Ended;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				

@@ -49,14 +49,14 @@ public class RemoteAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
                 // A tap on empty space clears the selection instead of keeping the previous
                 // object.
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Began;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -70,12 +70,12 @@ public class RemoteAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Moved;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -89,12 +89,12 @@ public class RemoteAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Ended;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }

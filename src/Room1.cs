@@ -44,16 +44,16 @@ public class Room1: MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Began)
 			{				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 				touchpos=tapPoint;
 				// The candidate is cleared on every touch-down, so a leftover candidate from an
 				// earlier touch cannot be opened.
 				selectedObj=null;
 				
-				if(collition2d)
+				if(collider2d)
 				{
 					TouchMode=switchmode.Began;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					touchpos=tapPoint;
 					SelectObj();
 				}
@@ -64,16 +64,16 @@ public class Room1: MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Moved)
 			{
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 				// A drag longer than 10 world units cancels the tap, so scrolling over an item
 				// does not open it.
 				if(selectedObj!=null&&Vector2.Distance(touchpos,tapPoint)>10){
 					selectedObj=null;
 				}
-				if(collition2d)
+				if(collider2d)
 				{
 					TouchMode=switchmode.Moved;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				else{
@@ -84,11 +84,11 @@ public class Room1: MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Ended)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Ended;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				

@@ -38,11 +38,11 @@ public class Room1BagAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Began)
 			{				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Began;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 
 				}
@@ -53,11 +53,11 @@ public class Room1BagAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Moved)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Moved;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				else{
@@ -68,11 +68,11 @@ public class Room1BagAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Ended)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Ended;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				

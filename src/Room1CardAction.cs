@@ -45,11 +45,11 @@ public class Room1CardAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Began)
 			{				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Began;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 
 				}
@@ -60,11 +60,11 @@ public class Room1CardAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Moved)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Moved;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				else{
@@ -75,11 +75,11 @@ public class Room1CardAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Ended)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Ended;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}				
 				else{

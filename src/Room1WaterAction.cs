@@ -39,11 +39,11 @@ public class Room1WaterAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Began)
 			{				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Began;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 
 				}
@@ -54,11 +54,11 @@ public class Room1WaterAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Moved)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Moved;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				else{
@@ -69,11 +69,11 @@ public class Room1WaterAction : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Ended)
 			{	
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
-				Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
-				if(collition2d)
+				Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
+				if(collider2d)
 				{
 					TouchMode=switchmode.Ended;
-					selectedGameObject = collition2d.transform.gameObject;
+					selectedGameObject = collider2d.transform.gameObject;
 					SelectObj();
 				}
 				

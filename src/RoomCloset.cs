@@ -48,15 +48,15 @@ public class RoomCloset : MonoBehaviour {
 		if (Input.touchCount > 0 && RoomTouch) {
 			if (Input.touches[0].phase == TouchPhase.Began) {
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-				Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 				touchpos = tapPoint;
 				selectedObj = null;
 				
 				//タッチしたところになにかあったら
-				if (collition2d) {		
+				if (collider2d) {		
 					
 					TouchMode = switchmode.Began;
-					selectedGameObject = collition2d.gameObject;
+					selectedGameObject = collider2d.gameObject;
 					touchpos = tapPoint;
 					
 					SelectObj ();
@@ -70,7 +70,7 @@ public class RoomCloset : MonoBehaviour {
 			if (Input.touches[0].phase == TouchPhase.Moved) {
 				
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-				Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 				// Dragging more than 10 world units after touching down cancels the pending tap so
 				// a swipe does not open a close-up.
 				if (selectedObj!=null && Vector2.Distance (touchpos, tapPoint) > 10) {
@@ -78,10 +78,10 @@ public class RoomCloset : MonoBehaviour {
 				}
 				
 				//タッチしたところになにかあったら
-				if (collition2d) {		
+				if (collider2d) {		
 					
 					TouchMode = switchmode.Moved;
-					selectedGameObject = collition2d.gameObject;
+					selectedGameObject = collider2d.gameObject;
 					SelectObj ();
 					
 				} else {
@@ -91,13 +91,13 @@ public class RoomCloset : MonoBehaviour {
 			
 			if (Input.touches[0].phase == TouchPhase.Ended) {
 				Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-				Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+				Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 				
 				//タッチしたところになにかあったら
-				if (collition2d) {		
+				if (collider2d) {		
 					
 					TouchMode = switchmode.Ended;
-					selectedGameObject = collition2d.gameObject;
+					selectedGameObject = collider2d.gameObject;
 					SelectObj ();
 					
 				} else {

@@ -73,16 +73,16 @@ public class RoomTENJOU : MonoBehaviour {
 			if (Input.touchCount > 0 && RoomTouch) {
 				if (Input.touches[0].phase == TouchPhase.Began) {
 					Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-					Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+					Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 
 					touchpos = tapPoint;
 					selectedObj = null;
 				
 					//タッチしたところになにかあったら
-					if (collition2d) {		
+					if (collider2d) {		
 					
 						TouchMode = switchmode.Began;
-						selectedGameObject = collition2d.gameObject;
+						selectedGameObject = collider2d.gameObject;
 						touchpos = tapPoint;
 
 						SelectObj ();
@@ -96,7 +96,7 @@ public class RoomTENJOU : MonoBehaviour {
 				if (Input.touches [0].phase == TouchPhase.Moved) {
 	
 					Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-					Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+					Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 					// A Moved touch that drifts more than 10 world units from where it began
 					// cancels the pending tap, so a drag never opens a close-up.
 					if (selectedObj!=null && Vector2.Distance (touchpos, tapPoint) > 10) {
@@ -104,10 +104,10 @@ public class RoomTENJOU : MonoBehaviour {
 					}
 				
 					//タッチしたところになにかあったら
-					if (collition2d) {		
+					if (collider2d) {		
 					
 						TouchMode = switchmode.Moved;
-						selectedGameObject = collition2d.gameObject;
+						selectedGameObject = collider2d.gameObject;
 						SelectObj ();
 					
 					} else {
@@ -117,13 +117,13 @@ public class RoomTENJOU : MonoBehaviour {
 
 				if (Input.touches [0].phase == TouchPhase.Ended) {
 					Vector2 tapPoint = Camera.main.ScreenToWorldPoint (Input.touches [0].position);						
-					Collider2D collition2d = Physics2D.OverlapPoint (tapPoint);
+					Collider2D collider2d = Physics2D.OverlapPoint (tapPoint);
 				
 					//タッチしたところになにかあったら
-					if (collition2d) {		
+					if (collider2d) {		
 					
 						TouchMode = switchmode.Ended;
-						selectedGameObject = collition2d.gameObject;
+						selectedGameObject = collider2d.gameObject;
 						SelectObj ();
 					
 					} else {

@@ -308,12 +308,12 @@ public class TVAction : MonoBehaviour
 
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Began;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -329,12 +329,12 @@ public class TVAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Moved;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -350,7 +350,7 @@ public class TVAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
                 // A pull counts when the finger lifts, wherever it lifts, as long as the touch
                 // began on a hair.
@@ -385,10 +385,10 @@ public class TVAction : MonoBehaviour
                     kenukiobj = null;
                 }
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Ended;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }

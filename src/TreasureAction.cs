@@ -60,12 +60,12 @@ public class TreasureAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Began;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -81,12 +81,12 @@ public class TreasureAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Moved;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -102,12 +102,12 @@ public class TreasureAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Ended;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }

@@ -49,12 +49,12 @@ public class WhigAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Began;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -68,12 +68,12 @@ public class WhigAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Moved;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
@@ -87,12 +87,12 @@ public class WhigAction : MonoBehaviour
             {
                 Vector2 tapPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 
-                Collider2D collition2d = Physics2D.OverlapPoint(tapPoint);
+                Collider2D collider2d = Physics2D.OverlapPoint(tapPoint);
 
-                if (collition2d)
+                if (collider2d)
                 {
                     TouchMode = switchmode.Ended;
-                    selectedGameObject = collition2d.gameObject;
+                    selectedGameObject = collider2d.gameObject;
 
                     SelectObj();
                 }
