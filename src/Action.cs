@@ -29,7 +29,7 @@ public class Action : MonoBehaviour {
 		if(Input.touchCount > 0 && touchok){
 			//Began
 			if(Input.touches[0].phase == TouchPhase.Began){
-				Vector2 touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+				Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 				var hitCollider = Physics2D.OverlapPoint(touchPoint);
 				if (hitCollider){
 					TouchMode = switchmode.Began;
@@ -41,7 +41,7 @@ public class Action : MonoBehaviour {
 			}
 			//Moved
 			if(Input.touches[0].phase == TouchPhase.Moved){
-				Vector2 touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+				Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 				var hitCollider = Physics2D.OverlapPoint(touchPoint);
 				if (hitCollider){
 					TouchMode = switchmode.Moved;
@@ -53,7 +53,7 @@ public class Action : MonoBehaviour {
 			}
 			//Ended
 			if(Input.touches[0].phase == TouchPhase.Ended){
-				Vector2 touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+				Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 				var hitCollider = Physics2D.OverlapPoint(touchPoint);
 				if (hitCollider){
 					TouchMode = switchmode.Ended;

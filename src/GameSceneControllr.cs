@@ -457,7 +457,7 @@ public class GameSceneControllr : MonoBehaviour
 		{
 			if (Input.touches [0].phase == TouchPhase.Began) 
 			{
-				Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint (Input.touches [0].position);
+				Vector2 touchPosition = Camera.main.ScreenToWorldPoint (Input.touches [0].position);
 				Collider2D Overlapped = Physics2D.OverlapPoint (touchPosition);
 				touchpos=touchPosition;
 				if (Overlapped) 
@@ -493,7 +493,7 @@ public class GameSceneControllr : MonoBehaviour
 			
 			if (Input.touches [0].phase == TouchPhase.Moved) 
 			{
-				Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint (Input.touches [0].position);
+				Vector2 touchPosition = Camera.main.ScreenToWorldPoint (Input.touches [0].position);
 				Collider2D Overlapped = Physics2D.OverlapPoint (touchPosition);
 				if (SelectedObj!=null&&(Vector2.Distance(touchpos,touchPosition)>10))        //指の段差で変わることがあるまたはおっきい（アイテム、クエスト切り替えボタン限定） 
 				{
@@ -513,7 +513,7 @@ public class GameSceneControllr : MonoBehaviour
 			
 			if (Input.touches [0].phase == TouchPhase.Ended) 
 			{
-				Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint (Input.touches [0].position);
+				Vector2 touchPosition = Camera.main.ScreenToWorldPoint (Input.touches [0].position);
 				Collider2D Overlapped = Physics2D.OverlapPoint (touchPosition);
 				if (Overlapped) 
 				{

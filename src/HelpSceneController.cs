@@ -42,7 +42,7 @@ public class HelpSceneController : MonoBehaviour {
 		if(Input.touchCount > 0 && TouchOK){
 			//Began
 			if(Input.touches[0].phase == TouchPhase.Began){
-				Vector2 touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+				Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 				var hitCollider = Physics2D.OverlapPoint(touchPoint);
 				if (hitCollider){
 					TouchMode = switchmode.Began;
@@ -54,7 +54,7 @@ public class HelpSceneController : MonoBehaviour {
 			}
 			//Moved
 			if(Input.touches[0].phase == TouchPhase.Moved){
-				Vector2 touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+				Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 				var hitCollider = Physics2D.OverlapPoint(touchPoint);
 				if (hitCollider){
 					TouchMode = switchmode.Moved;
@@ -66,7 +66,7 @@ public class HelpSceneController : MonoBehaviour {
 			}
 			//Ended
 			if(Input.touches[0].phase == TouchPhase.Ended){
-				Vector2 touchPoint = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+				Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
 				var hitCollider = Physics2D.OverlapPoint(touchPoint);
 				if (hitCollider){
 					TouchMode = switchmode.Ended;

@@ -44,7 +44,7 @@ public class HintButton : MonoBehaviour {
             if (Input.touches[0].phase == TouchPhase.Began)
             {
                 selectedObj = null;
-                Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+                Vector2 touchPosition = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
                 Collider2D Overlapped = Physics2D.OverlapPoint(touchPosition);
                 if (Overlapped)
                 {
@@ -59,7 +59,7 @@ public class HintButton : MonoBehaviour {
             }
             if (Input.touches[0].phase == TouchPhase.Ended)
             {
-                Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+                Vector2 touchPosition = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
                 Collider2D Overlapped = Physics2D.OverlapPoint(touchPosition);
                 if (Overlapped)
                 {

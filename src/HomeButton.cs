@@ -34,7 +34,7 @@ public class HomeButton : MonoBehaviour
             if (Input.touches[0].phase == TouchPhase.Began)
             {
                 selectedObj = null;
-                Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+                Vector2 touchPosition = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
                 Collider2D Overlapped = Physics2D.OverlapPoint(touchPosition);
                 if (Overlapped)
                 {
@@ -49,7 +49,7 @@ public class HomeButton : MonoBehaviour
             }
             if (Input.touches[0].phase == TouchPhase.Ended)
             {
-                Vector2 touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+                Vector2 touchPosition = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
                 Collider2D Overlapped = Physics2D.OverlapPoint(touchPosition);
                 if (Overlapped)
                 {
