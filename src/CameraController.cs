@@ -8,8 +8,8 @@ public class CameraController : MonoBehaviour {
 	/// Only one camera tagged MainCamera survives scene loads.
 	/// </summary>
 	void Awake () {
-		GameObject[] ojbs = GameObject.FindGameObjectsWithTag ("MainCamera");
-		if (ojbs.Length > 1) {
+		GameObject[] objs = GameObject.FindGameObjectsWithTag ("MainCamera");
+		if (objs.Length > 1) {
 			Destroy (gameObject);
 		} else {
 			DontDestroyOnLoad (gameObject);

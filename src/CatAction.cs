@@ -19,7 +19,7 @@ public class CatAction : MonoBehaviour {
 
 	//進行状況
 	//はじめ 0 ネコレベルが低い
-	int prgoress;
+	int progress;
 
 	enum switchmode{
 		//タッチしていない
@@ -43,7 +43,7 @@ public class CatAction : MonoBehaviour {
 		touchok = true;
 		CatFoodobj.SetActive (false);
 		keyobj.SetActive (false);
-		prgoress=0;
+		progress=0;
 	}
 
 	public void ActionEnd(){
@@ -111,11 +111,11 @@ public class CatAction : MonoBehaviour {
 		if (selectedGameObject.name == "Return" && TouchMode == switchmode.Began) {
 			transform.parent.gameObject.SendMessage ("EndAction");
 		} else if (selectedGameObject.name == "backgroundC" && TouchMode == switchmode.Began) {
-			if (prgoress == 0 && SaveData.Load.EquipItemNo == itemno) {//ネズミ→フード1に変化、フード1+掃除機
+			if (progress == 0 && SaveData.Load.EquipItemNo == itemno) {//ネズミ→フード1に変化、フード1+掃除機
 				CatFoodobj.SetActive (true);
 				CatFoodobj.GetComponent<SpriteRenderer> ().sprite = catfoodsprite [0];
-				prgoress ++;
-			} else if (prgoress == 1 && SaveData.Load.EquipItemNo == itemno2 && TouchMode == switchmode.Began) {//フード2に変化、ふーど＋缶切り
+				progress ++;
+			} else if (progress == 1 && SaveData.Load.EquipItemNo == itemno2 && TouchMode == switchmode.Began) {//フード2に変化、ふーど＋缶切り
 				// Input and the Return button stay off during the fade; ChangeFood and then
 				// TouchON turn input back on once the screen fades back in.
 				touchok = false;
@@ -123,8 +123,8 @@ public class CatAction : MonoBehaviour {
 				iTween.CameraFadeTo (iTween.Hash ("delay", 1f, "amount", 1, "time", 1, "oncomplete", "ChangeFood", "oncompletetarget", this.gameObject));
 				mojiobj.SetActive (true);
 				iTween.ScaleFrom (mojiobj, iTween.Hash ("x",0,"y",0,"time",0.5f));
-				prgoress ++;
-			} else if (prgoress == 2) {//カギだして終了
+				progress ++;
+			} else if (progress == 2) {//カギだして終了
 				keyobj.SetActive (false);
 				// The key (23) is given before food items 20 and 29 are thrown away; the room
 				// object is set to 0 and quest 9 to 2 before the scene closes.

@@ -106,14 +106,14 @@ public class ClockAction : MonoBehaviour
                 if(moveon && !ClearOk){
                     // Atan2 is called as (x, y), so the angle counts clockwise from straight up,
                     // measured from the world origin, which is taken as the clock centre.
-                    float t= Mathf.Atan2(movepos.x, movepos.y) * Mathf.Rad2Deg;
+                    float angle= Mathf.Atan2(movepos.x, movepos.y) * Mathf.Rad2Deg;
                     
                     // Brings angles from -180 up to 360 into the range 0 to 360.
-                    if(t < 0){
-                        t+= 360;
+                    if(angle < 0){
+                        angle+= 360;
                     }
                     
-                    Minhour(t);
+                    Minhour(angle);
                 }
                 
                 

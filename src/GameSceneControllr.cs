@@ -378,7 +378,7 @@ public class GameSceneControllr : MonoBehaviour
 		SaveData.Load.ItemStatus [throwitemno] = 0;
 		SaveData.Load.DataSave ();
 
-		int itemmemocount = 0;
+		int throwboxno = 0;
 		for (int i = 0; i < itemmemoobjs.Length; i++) 
 		{
 			if (itemmemoobjs [i] != null && itemmemoobjs [i].GetComponent <ItemBox> ().itemno == throwitemno) //アイテムの情報が入る場所＝手に入れたことがある +　ステータスが０＝場所を調べて無い場合の場所
@@ -392,14 +392,14 @@ public class GameSceneControllr : MonoBehaviour
 				itemmemoobjs [i] = null;
 				// Holds the index of the removed box, so the compaction below starts there; it
 				// stays 0 if no box matched.
-				itemmemocount = i;
+				throwboxno = i;
 			}
 		}
 		
-		Debug.Log (itemmemocount);
+		Debug.Log (throwboxno);
 		// One pass moves each box down by one slot into the gap left before it, which is enough
 		// because only one slot was emptied.
-		for(int i=itemmemocount;i<itemmemoobjs.Length-1;i++)        //アイテムボックスを詰めて位置調整する
+		for(int i=throwboxno;i<itemmemoobjs.Length-1;i++)        //アイテムボックスを詰めて位置調整する
 		{
 			if (itemmemoobjs [i] == null && itemmemoobjs [i + 1] != null )
 			{
@@ -412,29 +412,29 @@ public class GameSceneControllr : MonoBehaviour
 				}
 			}
 		}
-		int itemmemocount2 = 0;
+		int itemmemocount = 0;
 		
 		for (int i = 0; i < itemmemoobjs.Length; i++) 
 		{
 			if (itemmemoobjs [i] != null)
 			{
-				itemmemocount2++;           //アイテム総数をはじき出す
+				itemmemocount++;           //アイテム総数をはじき出す
 				Debug.Log("count" + i);
 			}
 		}
 		
 		//スクロール座標調整
-		ItemDamy.transform.position=new Vector3(ItemAll.transform.position.x+itemmemocount2*100,ItemAll.transform.position.y,ItemAll.transform.position.z-1);
+		ItemDamy.transform.position=new Vector3(ItemAll.transform.position.x+itemmemocount*100,ItemAll.transform.position.y,ItemAll.transform.position.z-1);
 		
 		// Same scroll formula as in Start, using the count left after removal.
-		if (((itemmemocount2+1)*100-640)<0)
+		if (((itemmemocount+1)*100-640)<0)
 		{
 			ItemAll.GetComponent <ScrollController>().ScrollStart(new Rect(0, -ItemAll.transform.position.y, 0, 0));
 			ItemAll.GetComponent <ScrollController>().ScrollStart(false,false);
 		} 
 		else 
 		{
-			ItemAll.GetComponent <ScrollController>().ScrollStart(new Rect(0, -ItemAll.transform.position.y, ((itemmemocount2+1)*100-640), 0));
+			ItemAll.GetComponent <ScrollController>().ScrollStart(new Rect(0, -ItemAll.transform.position.y, ((itemmemocount+1)*100-640), 0));
 			ItemAll.GetComponent <ScrollController>().ScrollStart(false,false);
 		}
 	}
@@ -658,8 +658,7 @@ public class GameSceneControllr : MonoBehaviour
 	void TouchON()      //タッチをONにするメソッド
 	{
 		GameSceneTouchON = true;
-		int count = SaveData.Load.RoomNo;
-		switch (count) 
+		switch (SaveData.Load.RoomNo) 
 		{
 		case 0:
 			GameObject.FindGameObjectWithTag ("Room").GetComponent <Room0> ().RoomTouch = !QuestMemoON;

@@ -18,7 +18,7 @@ public class HAGEOUDA : MonoBehaviour {
 	private int count;
 
 	private bool create;
-	private bool crearok;
+	private bool clearok;
 
 	private bool effectchange;
 
@@ -50,12 +50,12 @@ public class HAGEOUDA : MonoBehaviour {
 	void Update () {
 		// create is true only while the next target is due. Each frame it is set, count goes up by
 		// one and the target is moved, so count counts hits plus the first placement.
-		if (create && !crearok) {
+		if (create && !clearok) {
 			count++;
 			// Example: the first placement gives 1 and each of 30 hits adds one, so the 31st
 			// placement ends the game.
 			if (count == 31) {
-				crearok = true;
+				clearok = true;
 				SaveData.Load.RoomItemStatus [44] = 2;
 				hageobj.GetComponent<SpriteRenderer> ().sprite = Changehage [2];
 				effectobj.SetActive (false);

@@ -80,12 +80,12 @@ public class HAGEposterAction : MonoBehaviour {
 
 				// Distance is in world units, not pixels, so the 400 threshold depends on the
 				// camera's scale.
-				float x = Vector2.Distance(firstpos,point);
-				Debug.Log (x);
+				float distance = Vector2.Distance(firstpos,point);
+				Debug.Log (distance);
 				
 				// A swipe counts only when longer than 400 and the equipped item equals itemno;
 				// short swipes leave count unchanged.
-				if(x>400 && SaveData.Load.EquipItemNo == itemno){
+				if(distance>400 && SaveData.Load.EquipItemNo == itemno){
 					Debug.Log (itemno);
 					count++;
 

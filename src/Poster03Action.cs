@@ -134,17 +134,17 @@ public class Poster03Action : MonoBehaviour
                     greenon[selectobjno] = true;
                 }
 
-                int a = 0;
+                int greencount = 0;
 
                 for(int i = 0; i < greenon.Length; i++)
                 {
                     if (greenon[i])
-                        a++;
+                        greencount++;
                 }
 
                 // The puzzle is cleared once all four targets are green. It re-runs on every later
                 // release, setting flag 26 and status 1 again.
-                if(a == 4)
+                if(greencount == 4)
                 {
                     Debug.Log("clear");
                     niceobj.SetActive(true);

@@ -20,8 +20,7 @@ public class Room1BagAction : MonoBehaviour {
 	public void ActionStart(){
 		// Item id 0 is passed boxed through SendMessage, in the same way the other pickups pass
 		// their ids.
-		int id=0;
-		GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("ItemGet",id);
+		GameObject.FindGameObjectWithTag("GameSceneController").SendMessage("ItemGet",0);
 		touchok = true;
 		transform.parent.gameObject.SendMessage("EndAction");
 		// Status is changed after EndAction, in the same order as the other pickup views.

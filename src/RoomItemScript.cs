@@ -89,7 +89,7 @@ public class RoomItemScript : MonoBehaviour
             GameObject.FindGameObjectWithTag("Room").SendMessage("RoomTouchOFF");
             ActionObj.SetActive(true);
             ActionObj.SendMessage("ActionStart");
-            // The room scroll is started when the action opens.
+            // The room scroll, and any fling, is stopped while the action is open.
             GameObject.FindGameObjectWithTag("Room").GetComponent<ScrollController>().ScrollStart(false,true);
             ActionObj.transform.position = new Vector3(0, 0, 79);
 

@@ -49,8 +49,8 @@ public class SaveData : MonoBehaviour {
 	void Awake () {
 		// The search includes this object, so only the first object tagged SaveData runs DataInit.
 		// A later one destroys itself, so loaded values aren't overwritten.
-		GameObject[] ojbs = GameObject.FindGameObjectsWithTag ("SaveData");
-		if (ojbs.Length > 1) {
+		GameObject[] objs = GameObject.FindGameObjectsWithTag ("SaveData");
+		if (objs.Length > 1) {
 			Destroy (gameObject);
 		}else{
 			DataInit();

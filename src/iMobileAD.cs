@@ -20,8 +20,7 @@ public class iMobileAD : MonoBehaviour
 	
 	void DataInit(){
 		
-		int iadViewId = iMobile.createIMobileAdView_Android(medhiaIdand, spotIdand, (int)left, (int)top);
-		adViewId = iadViewId;
+		adViewId = iMobile.createIMobileAdView_Android(medhiaIdand, spotIdand, (int)left, (int)top);
 		Debug.Log(adViewId);
 	}
 	
