@@ -215,7 +215,7 @@ public class CarryCaseAction : MonoBehaviour {
 					background.GetComponent<SpriteRenderer>().sprite = backsprite[0];
 					// The 1s ScaleTo with no target scale serves as a timer that calls EndAction
 					// when it finishes.
-					iTween.ScaleTo(base.gameObject,iTween.Hash("oncomplete","EndAction","time",1f));
+					iTween.ScaleTo(gameObject,iTween.Hash("oncomplete","EndAction","time",1f));
 					mojiobj.SetActive (true);
 					mojiobj.transform.localScale = new Vector3 (1, 1, 1);
 					iTween.ScaleFrom (mojiobj, iTween.Hash ("x", 0, "y", 0, "time", 0.5f));

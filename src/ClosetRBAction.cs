@@ -149,7 +149,7 @@ public class ClosetRBAction : MonoBehaviour {
 					// only when the 1s scale tween calls ClearOK.
 					if(colorno[0] == 0 && colorno[1] == 1 && colorno[2] == 2 && colorno[3] == 3){
 						Debug.Log("ItemDrop");
-						iTween.ScaleTo(base.gameObject,iTween.Hash("time",1f,"oncomplete","ClearOK"));
+						iTween.ScaleTo(gameObject,iTween.Hash("time",1f,"oncomplete","ClearOK"));
 						itemget = true;
 						returnobj.SetActive(false);
 						mojiobj.SetActive (true);
